@@ -1,0 +1,9 @@
+namespace DorsaRio.DTO
+{
+    /// <summary>
+    /// Empty body: the doors summary request sends no parameters.
+    /// </summary>
+    public class DoorsSummaryRequestDTO
+    {
+    }
+}

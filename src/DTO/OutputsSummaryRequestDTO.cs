@@ -1,0 +1,9 @@
+namespace DorsaRio.DTO
+{
+    /// <summary>
+    /// Empty body: the outputs summary request has no parameters.
+    /// </summary>
+    public class OutputsSummaryRequestDTO
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace DorsaRio.Entity
+{
+    /// <summary>
+    /// Adds the numeric reporting id to the shared short entity fields.
+    /// </summary>
+    public class EntityInfo : ShortEntityBase
+    {
+        public int ReportingID { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DorsaRio.Entity
+{
+    /// <summary>
+    /// Pairs an activity's last update id with a UnityIdentifier.
+    /// </summary>
+    public class MonitoredActivity
+    {
+        public string LastUpdate { get; set; }
+
+        public string UnityIdentifier { get; set; }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+
+namespace DorsaRio.Entity
+{
+    /// <summary>
+    /// Same fields and names as UserRecord; a field added to one must be added to the other to keep
+    /// them in step.
+    /// </summary>
+    public class UserRecordResponseDTO
+    {
+        private DateTime dateTimeCreated;
+        private DateTime dateTimeUpdated;
+        private string id;
+        private string name;
+        private string notes;
+        private string emailAddress;
+        /// <summary>
+        /// Plain PIN and password fields are written out whenever this object is serialized.
+        /// </summary>
+        private string securityPin;
+        private string encryptedSecurityPin;
+        private List<Permission> permissions;
+        private bool useExtendedUnlockTimes;
+        private List<Object> credentials;
+        private List<Object> remoteFobs;
+        private string terminalProfile;
+        private bool webLoginEnabled;
+        private string webLoginUsername;
+        private string webLoginPassword;
+        private string encryptedWebLoginPassword;
+        private string webPagePermissions;
+        private bool permanentCache;
+        private bool enableExpiry;
+        private DateTime validFrom;
+        private DateTime expireAfter;
+        private int whenToCancel;
+        private bool userCancelled;
+        /// <summary>
+        /// Value-type fields default to MinValue, false or zero when not supplied.
+        /// </summary>
+        public UserRecordResponseDTO() { }
+        public DateTime DateTimeCreated { get => dateTimeCreated; set => dateTimeCreated = value; }
+        public DateTime DateTimeUpdated { get => dateTimeUpdated; set => dateTimeUpdated = value; }
+        public string ID { get => id; set => id = value; }
+        public string Name { get => name; set => name = value; }
+        public string Notes { get => notes; set => notes = value; }
+        public string EmailAddress { get => emailAddress; set => emailAddress = value; }
+        public string SecurityPin { get => securityPin; set => securityPin = value; }
+        public string EncryptedSecurityPin { get => encryptedSecurityPin; set => encryptedSecurityPin = value; }
+        public List<Permission> Permissions { get => permissions; set => permissions = value; }
+        public bool UseExtendedUnlockTimes { get => useExtendedUnlockTimes; set => useExtendedUnlockTimes = value; }
+        public List<object> Credentials { get => credentials; set => credentials = value; }
+        public List<object> RemoteFobs { get => remoteFobs; set => remoteFobs = value; }
+        public string TerminalProfile { get => terminalProfile; set => terminalProfile = value; }
+        public bool WebLoginEnabled { get => webLoginEnabled; set => webLoginEnabled = value; }
+        public string WebLoginUsername { get => webLoginUsername; set => webLoginUsername = value; }
+        public string WebLoginPassword { get => webLoginPassword; set => webLoginPassword = value; }
+        public string EncryptedWebLoginPassword { get => encryptedWebLoginPassword; set => encryptedWebLoginPassword = value; }
+        public string WebPagePermissions { get => webPagePermissions; set => webPagePermissions = value; }
+        public bool PermanentCache { get => permanentCache; set => permanentCache = value; }
+        public bool EnableExpiry { get => enableExpiry; set => enableExpiry = value; }
+        public DateTime ValidFrom { get => validFrom; set => validFrom = value; }
+        public DateTime ExpireAfter { get => expireAfter; set => expireAfter = value; }
+        public int WhenToCancel { get => whenToCancel; set => whenToCancel = value; }
+        public bool UserCancelled { get => userCancelled; set => userCancelled = value; }
+    }
+}
