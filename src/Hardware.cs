@@ -1351,7 +1351,7 @@ namespace DorsaRio
 			var user = await GetUserByPin(pin);
 			if (user != null)
 			{
-				result = user.Permissions.Any(b => b.AccessItem == item);
+				result = user.Permissions.Any(b => b.Item == item);
 			}
 
 			return result;
@@ -1369,7 +1369,7 @@ namespace DorsaRio
 					Endpoint = "monitor/states",
 					Version = _endpointVersion,
 					ContentType = "application/json",
-					Body = model.Select(x => new MonitorStatesRequestDTO { Id = x.Id, RequestType = "MonitorEntityStates", RequestData = x.InputData }).ToList()
+					Body = model.Select(x => new MonitorStatesRequestDTO(x)).ToList()
 				};
 
 				using (var service = new HttpClientService<List<MonitorStatesRequestDTO>, MonitorStatesResponseDTO>(_client, _sessionId))

@@ -1,0 +1,9 @@
+namespace DorsaRio.DTO
+{
+    /// <summary>
+    /// Empty body: the request sends no parameters.
+    /// </summary>
+    public class AreasArmRequestDTO
+    {
+    }
+}
