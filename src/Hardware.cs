@@ -555,12 +555,12 @@ namespace DorsaRio
 						if (sessionId != "00000000-0000-0000-0000-000000000000")
 						{
 							UpdateSessionId(sessionId);
-							_readySystem = true;
+							SystemReady = true;
 							Log(1, "ready to accept hardware commands");
 						}
 						else
 						{
-							_readySystem = false;
+							SystemReady = false;
 							Log(1, "system NOT ready - session id is 0");
 						}
 					}
@@ -1470,7 +1470,7 @@ namespace DorsaRio
 				_loginTry++;
 				if (_loginTry > 2)
 				{
-					_readySystem = false;
+					SystemReady = false;
 				}
 				if (_loginTry < 10)
 				{
