@@ -26,13 +26,21 @@ using (var hardware = new Hardware(args[0], args[1], args[2], new ConsoleLog(),
     hardware.ActivityUpdated += (sender, e) => e.Messages?.ForEach(m => Console.WriteLine($"Activity on {e.UnityIdentifier}: {m.Type} {m.Message}"));
 
     foreach (var area in hardware.HardwareAreas.Areas.Values)
+    {
         Console.WriteLine($"Area {area.EntityInfo.Id} {area.EntityInfo.Name}: {(AreaPublicState)area.CurrentState}");
+    }
     foreach (var door in hardware.HardwareDoors.Doors.Values)
+    {
         Console.WriteLine($"Door {door.EntityInfo.Id} {door.EntityInfo.Name}: {(DoorPublicState)door.CurrentState}");
+    }
     foreach (var input in hardware.HardwareInputs.Inputs.Values)
+    {
         Console.WriteLine($"Input {input.EntityInfo.Id} {input.EntityInfo.Name}: {(InputPublicState)input.CurrentState}");
+    }
     foreach (var output in hardware.HardwareOutputs.Outputs.Values)
+    {
         Console.WriteLine($"Output {output.EntityInfo.Id} {output.EntityInfo.Name}: {(OutputPublicState)output.CurrentState}");
+    }
 
     var doorId = hardware.HardwareDoors.Doors.Keys.First();
     var unlock = await hardware.SetDoorActivity(doorId, new IRApiControlDoor { DoorControlType = DoorControlTypes.Unlock });
