@@ -202,9 +202,13 @@ namespace Controller
         private ActivityResponse Activity(string control, string user, string failure)
         {
             var activityId = Guid.NewGuid().ToString();
-            var last = failure == null
-                ? new ActivityProgressMessage { Type = ActivityProgressState.Success, Message = control + " done", Current = 2, Total = 2 }
-                : new ActivityProgressMessage { Type = ActivityProgressState.Failure, Message = failure, Current = 2, Total = 2 };
+            var last = new ActivityProgressMessage
+            {
+                Type = failure == null ? ActivityProgressState.Success : ActivityProgressState.Failure,
+                Message = failure ?? control + " done",
+                Current = 2,
+                Total = 2
+            };
             _activities[activityId] = new List<ActivityProgressMessage>
             {
                 new ActivityProgressMessage { Type = ActivityProgressState.Running, Message = control, Current = 1, Total = 2 },
