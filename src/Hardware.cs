@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -61,7 +62,7 @@ namespace DorsaRio
 		private bool _debugEnabled;
 		private readonly object _monitorLock = new object();
 
-		private Dictionary<string, MonitoredActivity> _monitoredActivity;
+		private ConcurrentDictionary<string, MonitoredActivity> _monitoredActivity;
 
 		private string _baseUrl;
 		private string _serverUrl;
@@ -74,13 +75,10 @@ namespace DorsaRio
 
 		private bool alreadyPolling = false;
 
-		private readonly object activityLock = new object();
-		private bool _activityMonitoring = false;
-
 		private CancellationTokenSource _activityMonitorCancellationTokenSource = new CancellationTokenSource();
 		public CancellationTokenSource pollCancellationTokenSource = new CancellationTokenSource();
 
-		private string _lastUpdateTime;
+		private string _lastUpdateTime = "0";
 		private List<UpdateMonitorRequest> _monitorList;
 
 		private AreasSummaryResponseDTO _hwAreas;
@@ -247,15 +245,15 @@ namespace DorsaRio
 			_loginTry = 0;
 			_readySystem = false;
 
-			_monitoredActivity = new Dictionary<string, MonitoredActivity>();
+			_monitoredActivity = new ConcurrentDictionary<string, MonitoredActivity>();
 
-			Login().GetAwaiter().GetResult();
+			Task.Run(Login).GetAwaiter().GetResult();
 
 			_monitorList = new List<UpdateMonitorRequest>();
 
 			UpdateMonitorlist(statestomonitor, montorUniqueId);
 
-			UpdateGeneral().GetAwaiter().GetResult();
+			Task.Run(UpdateGeneral).GetAwaiter().GetResult();
 
 			IPAddress ipAddressvalue = null;
 			if (IPAddress.TryParse(_baseUrl, out ipAddressvalue) == true)
@@ -342,6 +340,7 @@ namespace DorsaRio
 
 			_serverUrl = "http://" + _baseUrl;
 			_endpointVersion = "/irapi/";
+			_client?.Dispose();
 			_client = BuildHttpClient(new DorsaRio.DTO.Base.ClientConfigDTO
 			{
 				Address = new Uri(_serverUrl),
@@ -349,9 +348,9 @@ namespace DorsaRio
 			});
 
 			_loginTry = 0;
-			_readySystem = false;
+			SystemReady = false;
 
-			_monitoredActivity = new Dictionary<string, MonitoredActivity>();
+			_monitoredActivity = new ConcurrentDictionary<string, MonitoredActivity>();
 
 			if (monitorList != null)
 			{
@@ -385,7 +384,7 @@ namespace DorsaRio
 				await RestartMonitor();
 				_activityMonitorCancellationTokenSource = new CancellationTokenSource();
 
-				return this;
+				return SystemReady ? this : null;
 			}
 			catch (Exception)
 			{
@@ -555,6 +554,7 @@ namespace DorsaRio
 						if (sessionId != "00000000-0000-0000-0000-000000000000")
 						{
 							UpdateSessionId(sessionId);
+							_loginTry = 0;
 							SystemReady = true;
 							Log(1, "ready to accept hardware commands");
 						}
@@ -1019,17 +1019,14 @@ namespace DorsaRio
 		/// </summary> 
 		public async Task MonitorEntityStates()
 		{
-			if (alreadyPolling == true)
+			lock (_monitorLock)
 			{
-				lock (_monitorLock)
+				if (alreadyPolling == true)
 				{
-					if (alreadyPolling == true)
-					{
-						return;
-					}
+					return;
 				}
+				alreadyPolling = true;
 			}
-			alreadyPolling = true;
 
 			while (_monitorList.Count > 0)
 			{
@@ -1102,25 +1099,14 @@ namespace DorsaRio
 		{
 			bool updateActivity = true;
 
-			if (_activityMonitoring == true)
+			// An activity already followed is not followed twice; other activities are followed alongside it.
+			if (_monitoredActivity.TryAdd(ActivityID, new MonitoredActivity
 			{
-				lock (activityLock)
-				{
-					if (_activityMonitoring == true)
-					{
-						return;
-					}
-				}
-			}
-			_activityMonitoring = true;
-
-			if (_monitoredActivity.ContainsKey(ActivityID) == false)
+				UnityIdentifier = OriginatorID,
+				LastUpdate = string.Empty
+			}) == false)
 			{
-				_monitoredActivity.Add(ActivityID, new MonitoredActivity
-				{
-					UnityIdentifier = OriginatorID,
-					LastUpdate = string.Empty
-				});
+				return;
 			}
 
 			while (_monitoredActivity.ContainsKey(ActivityID))
@@ -1167,7 +1153,7 @@ namespace DorsaRio
 					}
 					if (updateActivity == false)
 					{
-						_monitoredActivity.Remove(ActivityID);
+						_monitoredActivity.TryRemove(ActivityID, out _);
 						break;
 					}
 				}
@@ -1177,8 +1163,6 @@ namespace DorsaRio
 					Log(1, $"Perform Update Error {ex}");
 				}
 			}
-
-			_activityMonitoring = false;
 		}
 
 		// This is called from the general page and based on the UI the visible area id is passed.

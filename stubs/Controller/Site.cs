@@ -16,7 +16,7 @@ namespace Controller
 
         public string Password { get; set; }
 
-        public int SessionSeconds { get; set; }
+        public double SessionSeconds { get; set; }
 
         public int PollMilliseconds { get; set; }
 

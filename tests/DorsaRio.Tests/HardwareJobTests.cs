@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using DorsaRio.Entity;
 using DorsaRio.EventArg;
@@ -96,6 +97,33 @@ namespace DorsaRio.Tests
             const int armed = (int)(AreaPublicState.Armed | AreaPublicState.AwayArm);
             WaitFor(() => updates.Any(u => u.Id == "area-1" && u.PublicState == armed));
             Assert.Equal(armed, hardware.HardwareAreas.Areas["area-1"].CurrentState);
+        }
+
+        [Fact]
+        public async Task FollowsASecondAreaActivityWhileTheFirstIsFollowed()
+        {
+            using var standIn = new StandIn();
+            using var hardware = await standIn.Connect();
+            var followed = new ConcurrentQueue<string>();
+            using var secondFollowed = new ManualResetEventSlim();
+            hardware.ActivityUpdated += (sender, e) =>
+            {
+                followed.Enqueue(e.UnityIdentifier);
+                if (e.UnityIdentifier == "area-1")
+                {
+                    secondFollowed.Wait(TimeSpan.FromSeconds(15));
+                }
+                else
+                {
+                    secondFollowed.Set();
+                }
+            };
+
+            await hardware.SetAreaActivity("area-1", new IRApiControlArea { AreaControlType = AreaControlTypes.Arm });
+            WaitFor(() => followed.Contains("area-1"));
+            await hardware.SetAreaActivity("area-2", new IRApiControlArea { AreaControlType = AreaControlTypes.Disarm });
+
+            WaitFor(() => followed.Contains("area-2"));
         }
 
         [Fact]
@@ -236,8 +264,10 @@ namespace DorsaRio.Tests
             using var hardware = standIn.Unconnected();
             var notAuthorised = 0;
             var updates = new ConcurrentQueue<UpdatedState>();
+            var ready = new List<bool>();
             hardware.UserNotAuthorised += (sender, e) => notAuthorised++;
             hardware.MonitorUpdated += (sender, e) => updates.Enqueue(e.data);
+            hardware.ReadyUpdated += (sender, e) => ready.Add(e.Ready);
             hardware.UpdateMonitorlist(MonitorRequired.AreaState, "test");
 
             Assert.Null(await hardware.ReConnect(new ReConnectRequestDTO { IPAddress = standIn.Ip, UserName = standIn.Site.UserName, Password = "" }));
@@ -247,20 +277,25 @@ namespace DorsaRio.Tests
             Assert.True(hardware.SystemReady);
             Assert.Equal(2, hardware.HardwareAreas.Areas.Count);
             WaitFor(() => updates.Any(u => u.Id == "area-2"));
+
+            await hardware.ReConnect(new ReConnectRequestDTO { IPAddress = standIn.Ip, UserName = standIn.Site.UserName, Password = "wrong" });
+            Assert.Equal(new[] { true, false }, ready);
         }
 
         [Fact]
         public async Task AnExpiredSessionIsLoggedIntoAgainUntilLoggingInFails()
         {
-            using var standIn = new StandIn(sessionSeconds: 2);
+            using var standIn = new StandIn(sessionSeconds: 0.2);
             using var hardware = await standIn.Connect();
             var notAuthorised = 0;
             hardware.UserNotAuthorised += (sender, e) => notAuthorised++;
-            var firstSession = hardware.SessionId;
 
-            WaitFor(() => hardware.SessionId != firstSession);
-            Assert.True(hardware.SystemReady);
-            Assert.NotNull(await hardware.GetAreasState("area-1"));
+            // More expiries than the ten tries that logging in is given.
+            for (var expiry = 0; expiry < 11; expiry++)
+            {
+                var session = hardware.SessionId;
+                WaitFor(() => hardware.SessionId != session);
+            }
             Assert.Equal(0, notAuthorised);
 
             standIn.Site.Password = "changed";

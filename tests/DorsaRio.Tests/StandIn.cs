@@ -19,7 +19,7 @@ namespace DorsaRio.Tests
 
         private readonly ControllerServer _server;
 
-        public StandIn(int sessionSeconds = 3600)
+        public StandIn(double sessionSeconds = 3600)
         {
             Ip = "127.0.0." + Interlocked.Increment(ref _lastHost);
             Site = Site.Load("site.json");
@@ -36,12 +36,16 @@ namespace DorsaRio.Tests
         public TestLog Log { get; } = new TestLog();
 
         /// <summary>
-        /// Creates Hardware with the six-argument constructor where no context is captured, as a program
-        /// calling it from a UI thread would have to.
+        /// Creates Hardware with the six-argument constructor on a thread of its own whose synchronization
+        /// context runs nothing while the thread waits, as a UI thread does.
         /// </summary>
         public Task<Hardware> Connect(string password = null, MonitorRequired watch = MonitorRequired.AreaState | MonitorRequired.DoorState | MonitorRequired.InputState | MonitorRequired.OutputState)
         {
-            return Task.Run(() => new Hardware(Ip, Site.UserName, password ?? Site.Password, Log, watch, "test"));
+            return Task.Factory.StartNew(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new BusyThreadContext());
+                return new Hardware(Ip, Site.UserName, password ?? Site.Password, Log, watch, "test");
+            }, CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default).WaitAsync(TimeSpan.FromSeconds(15));
         }
 
         public Hardware Unconnected()
