@@ -1479,6 +1479,7 @@ namespace DorsaRio
 		public void Dispose()
 		{
 			pollCancellationTokenSource.Cancel();
+			_activityMonitorCancellationTokenSource.Cancel();
 			_client?.Dispose();
 		}
 
