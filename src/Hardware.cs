@@ -376,7 +376,6 @@ namespace DorsaRio
 			try
 			{
 				StopMonitor();
-				_client?.Dispose();
 
 				await ReInitHardware(request);
 				await Login();
@@ -1478,8 +1477,7 @@ namespace DorsaRio
 		/// </summary>
 		public void Dispose()
 		{
-			pollCancellationTokenSource.Cancel();
-			_activityMonitorCancellationTokenSource.Cancel();
+			StopMonitor();
 			_client?.Dispose();
 		}
 
