@@ -655,7 +655,7 @@ namespace DorsaRio
 		/// </summary>
 		public async Task<AreasSummaryResponseDTO> GetAreasSummary()
 		{
-			_hwAreas = await VisibleAreasListGet();
+			_hwAreas = await AreasSummaryGet();
 			return _hwAreas;
 		}
 
@@ -663,7 +663,7 @@ namespace DorsaRio
 		/// This is called to return the details about all areas in the system that are available to the (calling) user.
 		/// </summary>
 		///
-		private async Task<AreasSummaryResponseDTO> VisibleAreasListGet()
+		private async Task<AreasSummaryResponseDTO> AreasSummaryGet()
 		{
 			try
 			{
@@ -892,9 +892,9 @@ namespace DorsaRio
 		/// <summary>
 		/// This is called to perform an database defined action (defined by Activity Id) on a (specific) IR-EVO schedulable control.
 		/// </summary>
-		/// <param name="doorId">selected input Id</param>
+		/// <param name="inputId">selected input Id</param>
 		/// <param name="model">control input model</param>
-		public async Task<InputActivityResponseDTO> SetInputActivity(string doorId, IRApiControlInput model)
+		public async Task<InputActivityResponseDTO> SetInputActivity(string inputId, IRApiControlInput model)
 		{
 			InputActivityResponseDTO result = null;
 
@@ -902,7 +902,7 @@ namespace DorsaRio
 			{
 				var request = new IRequestDTO<InputActivityRequestDTO>
 				{
-					Endpoint = "inputs/" + doorId + "/activity",
+					Endpoint = "inputs/" + inputId + "/activity",
 					Version = _endpointVersion,
 					ContentType = "application/json",
 					Body = new InputActivityRequestDTO(model)
