@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
-using DorsaRio;
 using DorsaRio.DTO;
 using DorsaRio.DTO.Base;
 using DorsaRio.Entity;
@@ -147,9 +146,7 @@ namespace DorsaRio
 
 				_readySystem = value;
 
-				var ready = ReadyUpdated;
-
-				ready?.Invoke
+				ReadyUpdated?.Invoke
 				(
 					this,
 					new DorteVioReadyEventArgs
@@ -236,7 +233,7 @@ namespace DorsaRio
 
 			_serverUrl = "http://" + _baseUrl;
 			_endpointVersion = "/irapi/";
-			_client = BuildHttpClient(new DorsaRio.DTO.Base.ClientConfigDTO
+			_client = BuildHttpClient(new ClientConfigDTO
 			{
 				Address = new Uri(_serverUrl),
 				Timeout = 500
@@ -255,8 +252,7 @@ namespace DorsaRio
 
 			Task.Run(UpdateGeneral).GetAwaiter().GetResult();
 
-			IPAddress ipAddressvalue = null;
-			if (IPAddress.TryParse(_baseUrl, out ipAddressvalue) == true)
+			if (IPAddress.TryParse(_baseUrl, out _) == true)
 			{
 				if (_monitorList.Count > 0)
 				{
@@ -341,7 +337,7 @@ namespace DorsaRio
 			_serverUrl = "http://" + _baseUrl;
 			_endpointVersion = "/irapi/";
 			_client?.Dispose();
-			_client = BuildHttpClient(new DorsaRio.DTO.Base.ClientConfigDTO
+			_client = BuildHttpClient(new ClientConfigDTO
 			{
 				Address = new Uri(_serverUrl),
 				Timeout = 500
@@ -397,8 +393,7 @@ namespace DorsaRio
 		/// <returns></returns>
 		public Task RestartMonitor()
 		{
-			IPAddress ipAddressvalue = null;
-			if (IPAddress.TryParse(_baseUrl, out ipAddressvalue) == true)
+			if (IPAddress.TryParse(_baseUrl, out _) == true)
 			{
 				Log(1, $"Hardware:::: Cancel Request: {pollCancellationTokenSource.Token.IsCancellationRequested}");
 				pollCancellationTokenSource = new CancellationTokenSource();
