@@ -545,7 +545,7 @@ namespace DorsaRio
 						var loginResult = result.Result;
 						var sessionId = loginResult.UserID;
 
-						if (sessionId != "00000000-0000-0000-0000-000000000000")
+						if (sessionId != Guid.Empty.ToString())
 						{
 							UpdateSessionId(sessionId);
 							_loginTry = 0;
