@@ -1121,29 +1121,25 @@ namespace DorsaRio
 
 						Log(1, $"{Thread.CurrentThread.ManagedThreadId} : {statusResult.Result.AllSentMsgIds}");
 
-						if (statusResult != null)
+						foreach (var info in statusResult.Result.Messages)
 						{
-							foreach (var info in statusResult.Result.Messages)
+							if (info.Type == ActivityProgressState.Success || info.Type == ActivityProgressState.Failure)
 							{
-								if (info.Type == ActivityProgressState.Success || info.Type == ActivityProgressState.Failure)
-								{
-									updateActivity = false;
-								}
-
-								Log(1, $"Activity Update: {info.Message}");
+								updateActivity = false;
 							}
 
-							ActivityUpdated?.Invoke(
-								this,
-								new DorteVioActivityEventArgs
-								{
-									ID = statusResult.Id,
-									UnityIdentifier = _monitoredActivity[ActivityID].UnityIdentifier,
-									Messages = statusResult.Result.Messages
-								}
-							);
+							Log(1, $"Activity Update: {info.Message}");
 						}
 
+						ActivityUpdated?.Invoke(
+							this,
+							new DorteVioActivityEventArgs
+							{
+								ID = statusResult.Id,
+								UnityIdentifier = _monitoredActivity[ActivityID].UnityIdentifier,
+								Messages = statusResult.Result.Messages
+							}
+						);
 					}
 					if (updateActivity == false)
 					{
