@@ -14,8 +14,6 @@ using DorsaRio.EventArg;
 
 using Lcd.Logging.Abstractions;
 
-using Newtonsoft.Json;
-
 using DorsaRio.Service;
 
 namespace DorsaRio

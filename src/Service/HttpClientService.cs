@@ -1,4 +1,3 @@
-using Lcd.Logging.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -60,7 +59,7 @@ namespace DorsaRio.Service
 
                     return new IResponseDTO<R>
                     {
-                        Message = resp.IsSuccessStatusCode ? ("IR REQEST PROCESSED SUCCESSFULLY") : ("IR REQEST NOT PROCESSED"),
+                        Message = resp.IsSuccessStatusCode ? "IR REQEST PROCESSED SUCCESSFULLY" : "IR REQEST NOT PROCESSED",
                         StatusCode = resp.StatusCode,
                         Result = respModel
                     };
@@ -93,7 +92,7 @@ namespace DorsaRio.Service
 
                     return new IResponseDTO<R>
                     {
-                        Message = resp.IsSuccessStatusCode ? ("IR REQEST PROCESSED SUCCESSFULLY") : ("IR REQEST NOT PROCESSED"),
+                        Message = resp.IsSuccessStatusCode ? "IR REQEST PROCESSED SUCCESSFULLY" : "IR REQEST NOT PROCESSED",
                         StatusCode = resp.StatusCode,
                         Result = respModel
                     };
